@@ -1,0 +1,8 @@
+using UnityEngine;
+
+using IxlaVel.Gaming.Engine;
+
+public class SocialShare : _SocialShare
+{	
+	
+}
