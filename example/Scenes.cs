@@ -81,10 +81,17 @@ public static class Scenes
 		InGameUIHandler ui = holder.AddComponent<InGameUIHandler>();
 		holder.AddComponent<StoreScript>();
 		swipe.camObj = cam;
+		XMLParsingClass xml = Obj("XMLParsing", null, 0, 0, 0).AddComponent<XMLParsingClass>();
+		xml.name = Colours;
+		xml.fPos = new Vector3[4];
 
 		grid.GridList = new List<GameObject>();
 		grid.FrogList = new List<GameObject>();
-		for (int i = 0; i < 4; i++) grid.GridList.Add(Obj("Cell" + i, null, CellX[i], CellY, 0));
+		for (int i = 0; i < 4; i++)
+		{
+			grid.GridList.Add(Obj("Cell" + i, null, CellX[i], CellY, 0));
+			xml.fPos[i] = grid.GridList[i].transform.position;
+		}
 		grid.nFrogPrefList = new List<GameObject>();
 		grid.kFrogPrefList = new List<GameObject>();
 		GameObject points = Obj("FlyPoints", null, 0, 0, 0);

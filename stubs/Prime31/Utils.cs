@@ -21,7 +21,7 @@ namespace Prime31
 				count++;
 			}
 			if (count == 0)
-				Debug.Log("(empty " + obj.GetType().Name + ")");
+				Debug.Log("(empty list)");
 		}
 	}
 }

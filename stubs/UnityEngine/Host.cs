@@ -271,7 +271,7 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!f.IsPublic && t.Namespace != "UnityEngine" && !f.IsDefined(typeof(SerializeField), false)) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
 				}

@@ -24,6 +24,7 @@ public class iTween : MonoBehaviour
 	float startTime;
 	string onComplete;
 	GameObject onCompleteTarget;
+	bool launched;
 	bool finished;
 
 	public static Hashtable Hash(params object[] args)
@@ -95,12 +96,20 @@ public class iTween : MonoBehaviour
 		tween.onComplete = args.Contains("oncomplete") ? (string)args["oncomplete"] : null;
 		tween.onCompleteTarget = args.Contains("oncompletetarget") ? (GameObject)args["oncompletetarget"] : target;
 		tween.startTime = tween.ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
+		tween.launched = true;
 	}
 
 	void Update()
 	{
 		if (finished)
 			return;
+		if (!launched)
+		{
+			// A copy made by Instantiate (its tween settings are not copied): it does nothing.
+			finished = true;
+			Destroy(this);
+			return;
+		}
 		float now = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
 		float percent = time > 0f ? (now - startTime) / time : 1f;
 		if (percent < 1f)
