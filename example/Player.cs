@@ -54,9 +54,12 @@ public static class Player
 		Host.Frame();
 	}
 
+	/// <summary>Where the newest active object of that name shows: an overlay's button before the one under it.</summary>
 	public static Vector3 ScreenPoint(string name)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.name == name) go = t.gameObject;
 		if (go == null) throw new ArgumentException("no active object " + name);
 		Collider box = go.collider ?? (go.transform.childCount > 0 ? go.transform.GetChild(0).collider : null);
 		return Camera.main.WorldToScreenPoint(box != null ? box.bounds.center : go.transform.position);
