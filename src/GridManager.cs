@@ -505,13 +505,14 @@ public class GridManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Removes the frog within 0.4 of frogPos and frees the cell within 1.1 of it. Each loop stops
+    /// Removes the frog within 0.4 of frogPos, frees its colour, and frees the cell within 1.1 of it. Each loop stops
     /// at its first match.
     /// </summary>
     public void setGridInfo(Vector3 frogPos) {
         for (int i = 0; i < FrogList.Count; i++) {
             if (Vector3.Distance(frogPos, FrogList[i].transform.position) < 0.4f) {
                 FrogList.Remove(FrogList[i]);
+                checkFrogColor();
                 break;
             }
         }
