@@ -78,7 +78,7 @@ public static class Player
 		{
 			GridManager grid = holder.GetComponent<GridManager>();
 			foreach (GameObject frog in grid.FrogList)
-				if (frog != null) s.AppendLine("frog: cell " + grid.getCurrFrogIndex(frog) + ", " + frog.name + ", " + Colour(frog, "frog"));
+				if (frog != null && frog.activeInHierarchy) s.AppendLine("frog: cell " + grid.getCurrFrogIndex(frog) + ", " + frog.name + ", " + Colour(frog, "frog"));
 			foreach (FlyMovements fly in UnityEngine.Object.FindObjectsOfType<FlyMovements>())
 				s.AppendLine("insect: " + fly.name + ", " + Colour(fly.gameObject, "fly") + ", height " + fly.transform.position.y.ToString("F1"));
 		}
