@@ -377,7 +377,7 @@ public class MenuTests : GameTest
 	public void Job29_BufferManager()
 	{
 		StartMenu();
-		Button play = GameObject.Find("PlayGame").GetComponentsInChildren<Button>()[0];
+		Button play = GameObject.Find("PlayGame").transform.GetChild(0).GetComponent<Button>();
 		Assert.Equal(10f, play.TouchBuffer.width);
 		Vector3 at = Player.ScreenPoint("PlayGame");
 		Click(new Vector2(at.x + 115, at.y));

@@ -41,7 +41,7 @@ namespace UnityEngine
 		{
 			pendingLevel = null;
 			foreach (GameObject go in scene.ToArray())
-				if (!go.keep && go.transform.parent == null) DestroyNow(go);
+				if (go.transform.parent == null) DestroyNow(go);
 			building = true;
 			try { scenes[sceneName](); }
 			finally { building = false; }
@@ -59,7 +59,7 @@ namespace UnityEngine
 			Time.time = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = Time.deltaTime = 0;
 			Time.frameCount = 0;
 			Time.timeScale = 1;
-			pendingDown = pendingUp = Input.down = Input.up = Input.held = false;
+			pendingDown = pendingUp = Input.down = Input.up = false;
 			pendingTouches = Input.touchList = new Touch[0];
 		}
 
@@ -87,8 +87,6 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			Input.down = pendingDown; Input.up = pendingUp; Input.touchList = pendingTouches;
-			if (pendingDown) Input.held = true;
-			if (pendingUp) Input.held = false;
 			pendingDown = pendingUp = false;
 			pendingTouches = new Touch[0];
 

@@ -38,12 +38,11 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static bool down, up, held;
+		internal static bool down, up;
 		internal static Touch[] touchList = new Touch[0];
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static readonly LocationService location = new LocationService();
@@ -128,12 +127,10 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get; private set; }
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
 		{
 			AudioClip clip = new AudioClip();
 			clip.name = name;
-			clip.length = frequency > 0 ? (float)lengthSamples / frequency : 0;
 			return clip;
 		}
 	}
@@ -143,12 +140,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool mute, loop;
-		public float volume = 1;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip oneShot) { clip = oneShot; isPlaying = true; }
 	}
 
 	/// <summary>Every clip plays for a placeholder length of game time.</summary>

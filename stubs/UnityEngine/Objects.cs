@@ -26,11 +26,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Host.Clone(original); }
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { if (obj != null) Host.ScheduleDestroy(obj, t); }
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
-			if (go != null) go.transform.root.gameObject.keep = true;
-		}
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> found = new List<T>();
@@ -48,7 +43,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		[NonSerialized] internal List<Component> components = new List<Component>();
-		[NonSerialized] internal bool active = true, isPrefab, keep;
+		[NonSerialized] internal bool active = true, isPrefab;
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
@@ -92,13 +87,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (c is T && !c.destroyed) found.Add((T)(object)c);
 			return found.ToArray();
 		}
-		public T[] GetComponentsInChildren<T>()
-		{
-			List<T> found = new List<T>(GetComponents<T>());
-			foreach (Transform child in transform)
-				if (child.gameObject.activeSelf) found.AddRange(child.gameObject.GetComponentsInChildren<T>());
-			return found.ToArray();
-		}
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -140,7 +128,6 @@ namespace UnityEngine
 		public Camera camera { get { return go.camera; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		internal virtual void Refresh() { }
@@ -165,7 +152,6 @@ namespace UnityEngine
 				if (value != null) value.children.Add(this);
 			}
 		}
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		public Vector3 position
 		{
@@ -260,9 +246,7 @@ namespace UnityEngine
 			if (c.Step()) Host.coroutines.Add(c);
 			return c;
 		}
-		public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.time + time }); }
-		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 }
