@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using System.Text.Json;
@@ -22,20 +23,11 @@ namespace IxlaVel.Gaming.Engine
 			
 			try
 			{
-				using(JsonDocument doc = JsonDocument.Parse(reply))
+				Dictionary<string, string> data = JsonServiceParser.ServiceResult.Parse(reply);
+				string value;
+				if(data != null && data.TryGetValue(field, out value))
 				{
-					JsonElement value;
-					if(doc.RootElement.ValueKind == JsonValueKind.Object && doc.RootElement.TryGetProperty(field, out value))
-					{
-						if(value.ValueKind == JsonValueKind.String)
-						{
-							return value.GetString();
-						}
-						if(value.ValueKind != JsonValueKind.Null)
-						{
-							return value.GetRawText();
-						}
-					}
+					return value;
 				}
 			}
 			catch(JsonException ex)
