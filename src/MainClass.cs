@@ -123,7 +123,6 @@ public class MainClass : MonoBehaviour
 				Debug.Log("GameOver!");
 			}
 			sDetectorRef.mouseSwipeUpdate (); 
-			sDetectorRef.swipeUpdate ();
 			fliesManagerRef.flyUpdate();
 			// Every 10 caught flies adds a frog, up to 4 in total.
 			if(CatchTotalFlies >= 10 && gManagerRef.FrogList.Count < 4){

@@ -24,15 +24,6 @@ public class PlayTests : GameTest
 		Clear();
 	}
 
-	static void Touch(Vector2 from, Vector2 to, float hold)
-	{
-		Host.Touch(TouchPhase.Began, from);
-		Host.Frame();
-		Wait(hold);
-		Host.Touch(TouchPhase.Ended, to);
-		Host.Frame();
-	}
-
 	/// <summary>Taps the frog to the insect's colour, swipes up; returns the points label seen.</summary>
 	static string Eat(int cell)
 	{
@@ -442,25 +433,5 @@ public class PlayTests : GameTest
 			Assert.Contains(body.renderer.material.color, four);
 		}
 		Frogs.changeFrogColor(null);
-	}
-
-	[Fact]
-	public void Job31_TouchSwipe()
-	{
-		Play(1);
-		int c = Cell(false), start = Col(c);
-		Vector3 p = Player.ScreenPoint("Cell" + c);
-		Touch(p, p, 0);
-		Assert.Equal(Scenes.Colours[(start + 1) % 4], FrogColour(c));
-		Touch(p, p, 0.6f);
-		Assert.Equal(Scenes.Colours[(start + 1) % 4], FrogColour(c));
-		Touch(Player.ScreenPoint("Cell" + ((c + 1) % 4)), p, 0);
-		Assert.Equal(Scenes.Colours[(start + 1) % 4], FrogColour(c));
-
-		Drop(Flies.NormalFlyPref, Col(c), c, 1);
-		Touch(p, p + new Vector3(0, 60), 0);
-		Wait(1);
-		Assert.Equal(1, MainClass.TotalPoints);
-		Assert.Empty(Insects());
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static HashSet<string> overlaps = new HashSet<string>();
 		static bool pendingDown, pendingUp;
-		static Touch[] pendingTouches = new Touch[0];
 
 		/// <summary>What the scripts threw; each was logged and the frame went on.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
@@ -60,18 +59,10 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1;
 			pendingDown = pendingUp = Input.down = Input.up = false;
-			pendingTouches = Input.touchList = new Touch[0];
 		}
 
 		public static void Press(Vector2 screenPoint) { Input.mousePosition = screenPoint; pendingDown = true; }
 		public static void Release(Vector2 screenPoint) { Input.mousePosition = screenPoint; pendingUp = true; }
-		public static void Touch(TouchPhase phase, Vector2 screenPoint)
-		{
-			Touch t = new Touch();
-			t.phase = phase;
-			t.position = screenPoint;
-			pendingTouches = new Touch[] { t };
-		}
 
 		public static void Run(float seconds)
 		{
@@ -86,9 +77,8 @@ namespace UnityEngine
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			Input.down = pendingDown; Input.up = pendingUp; Input.touchList = pendingTouches;
+			Input.down = pendingDown; Input.up = pendingUp;
 			pendingDown = pendingUp = false;
-			pendingTouches = new Touch[0];
 
 			List<MonoBehaviour> all = Behaviours();
 			foreach (MonoBehaviour b in all)
@@ -118,7 +108,6 @@ namespace UnityEngine
 				else DestroyComponent((Component)d.Key);
 			}
 			Input.down = Input.up = false;
-			Input.touchList = new Touch[0];
 			if (pendingLevel != null) Load(pendingLevel);
 		}
 
