@@ -200,7 +200,10 @@ public class FlyMovements : MonoBehaviour {
 				}
 				else if(!PlayerPrefs.HasKey("Tuts_2"))
 				{
+					Time.timeScale = 0;
+					this.displaySwipeTutorialScreen(1);
 					this.flyTypeObj = FlyType.Tuts_2;
+					isTutorialScreen = false;
 				}
 				else if(!PlayerPrefs.HasKey("Tuts_3"))
 				{

@@ -79,14 +79,14 @@ public class SwipeDetector : MonoBehaviour
                             {
                                 if(swipeDistX > 0 ) //Right swipe.
                                 {
-                                    if( currFrog.name == "KingFrog" )
+                                    if( currFrog.transform.parent.name == "KingFrog" )
                                     {
 			                            mClassRef.gManagerRef.swapFrog( currFrog, 1 );
                                     }
                                 }
                                 else  // Left swipe.
                                 {
-                                    if( currFrog.name == "KingFrog" )
+                                    if( currFrog.transform.parent.name == "KingFrog" )
                                     {
 			                            mClassRef.gManagerRef.swapFrog( currFrog, -1 );
                                     }

@@ -92,10 +92,10 @@ public class XMLParsingClass : MonoBehaviour {
 	public static  bool SavePlayerData(string playerID, string gameData)
 	{
 		bool result = true;
-        print(File.Exists(Application.dataPath + playerID + ".xml") + "  = fffffffffff = "+ gameData);
+        print(File.Exists(Path.Combine(Application.dataPath, playerID + ".xml")) + "  = fffffffffff = "+ gameData);
         
         /* Save Data to xml */
-        File.WriteAllText(Application.dataPath + playerID + ".xml", gameData);
+        File.WriteAllText(Path.Combine(Application.dataPath, playerID + ".xml"), gameData);
 		return result;
 	}
 	
@@ -104,7 +104,7 @@ public class XMLParsingClass : MonoBehaviour {
 		bool result = false;
 		
 		/* Get Data from xml */
-		gameData = File.ReadAllText(Application.dataPath + playerID + ".xml");
+		gameData = File.ReadAllText(Path.Combine(Application.dataPath, playerID + ".xml"));
 
 		result = true;
 		return result;

@@ -338,7 +338,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void Job27_XMLParsingClass()
 	{
-		string file = Application.dataPath + "11.xml";
+		string file = Path.Combine(Application.dataPath, "11.xml");
 		File.Delete(file);
 		StartGame();
 		NoSpawns();
