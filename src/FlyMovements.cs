@@ -241,7 +241,7 @@ public class FlyMovements : MonoBehaviour {
 	{
 		// The frog check only runs once the insect is below -frogHitRadius, and
 		// isCollisionDetection makes it fire once per insect.
-		if(transform.position.y < ((-1)*this.frogHitRadius) && isCollisionDetection)
+		if(transform.position.y < -this.frogHitRadius && isCollisionDetection)
 		{
 			checkCollissionWithFrog();
 		}
@@ -255,7 +255,7 @@ public class FlyMovements : MonoBehaviour {
 			}
 			// Shows the seconds left in the 5-second cycle: 1.2 s elapsed gives 6 - 2 = 4. The
 			// colour swaps at 5 s.
-			timer.text = ((int)((int)6-Mathf.CeilToInt(Time.time - flyTimer))).ToString();
+			timer.text = (6-Mathf.CeilToInt(Time.time - flyTimer)).ToString();
 		}
 		transform.Translate(-Vector3.up * this.speed * Time.deltaTime);
 	}

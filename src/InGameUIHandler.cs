@@ -66,20 +66,20 @@ public class InGameUIHandler : MonoBehaviour {
 		
 		// Cases match GameObject names in the prefabs, so renaming a prefab button breaks its
 		// action without any error.
-		switch(((GameObject)arg.Container.transform.parent.gameObject).name){
+		switch(arg.Container.transform.parent.gameObject.name){
 		case "PlayAgain":
 			checkPlayGameEvent();
 			
 			Dictionary<string, string> dictLap = new Dictionary<string, string>();
 			dictLap.Add("Play Count", string.Empty);
 			FlurryAndroid.logEvent("Total Play Count", dictLap);
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "Share":
 			
 			string msgStr = "Hey I just scored ("+MainClass.TotalPoints.ToString()+") in “Frog Vs. Flies”, I think you should try it out once, the game is extremely fun and very interesting to play.";
 			share.Share(msgStr, "http://app-link.example/share");
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "MainMenu":
 			
@@ -87,7 +87,7 @@ public class InGameUIHandler : MonoBehaviour {
 			// another scene.
 			Time.timeScale = 1;
 			Application.LoadLevel("Menu");
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		}
 	}
@@ -107,7 +107,7 @@ public class InGameUIHandler : MonoBehaviour {
 			 	  if(dict.ContainsKey("message")){
 				 	  // Three or more accepted friend requests clear the lock at once, and the
 				 	  // stored responses are then deleted.
-				 	  if(dict["message"].ToString()== "Record Found"){
+				 	  if(dict["message"]== "Record Found"){
 				 	      if(dict.ContainsKey("AcceptRqquestCount")){
 					 	      print("AcceptRqquestCount===========>"+int.Parse(dict["AcceptRqquestCount"]));
 					 	      if(int.Parse(dict["AcceptRqquestCount"]) >= 3){
@@ -122,9 +122,9 @@ public class InGameUIHandler : MonoBehaviour {
 				 	          Debug.Log("AcceptRqquestCount key not found");
 				 	      }
 	               	  }else{
-	                         print(" message fail! >>>>>" + dict["message"].ToString());
+	                         print(" message fail! >>>>>" + dict["message"]);
 	               	  }
-						print(dict["message"].ToString());
+						print(dict["message"]);
 	                    }else{
 	                     	  Debug.Log("message key not found");
 	                    }
@@ -186,7 +186,7 @@ public class InGameUIHandler : MonoBehaviour {
 	void PauseScreenClickEvent(ButtonEventArgs arg){
 		
 		print("pause screen====================> ");
-		switch(((GameObject)arg.Container.transform.parent.gameObject).name){
+		switch(arg.Container.transform.parent.gameObject.name){
 		case "Pause":
 			MainClass.gamePStateObj = MainClass.GamePlayState.GamePause;
 			createPauseScreen();
@@ -195,13 +195,13 @@ public class InGameUIHandler : MonoBehaviour {
 			Time.timeScale = 0;
 			SoundManager.PauseSound();
 			MainClass.isGamePause = true;
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "Resume":
 			// Resume does not restore timeScale here. MainClass.Update restores it after a 3 s
 			// countdown measured in real time.
 			pauseScreenGoBack();
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "Sound":
 			Transform _tempSoundBtnTransform = arg.Container.transform.parent;
@@ -218,13 +218,13 @@ public class InGameUIHandler : MonoBehaviour {
 				SoundManager.IsGameSound = true;
 				_SFXController.Mute(false);
 			}
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "MainMenu":
 			
 			Time.timeScale = 1;
 			Application.LoadLevel("Menu");
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		}
 	}
@@ -236,7 +236,7 @@ public class InGameUIHandler : MonoBehaviour {
 	/// </summary>
 	void StoreUIClickEvent(ButtonEventArgs arg){
 		
-		switch(((GameObject)arg.Container.transform.parent.gameObject).name){
+		switch(arg.Container.transform.parent.gameObject.name){
 		case "5Lives":
 			
 			if(GameEngine.IsInternetConnection() == false){
@@ -246,7 +246,7 @@ public class InGameUIHandler : MonoBehaviour {
 				StoreScript.product= "5lives.frogflies";
 				GoogleIAB.queryInventory(StoreScript.productIDs);
 			}
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "15Lives":
 			
@@ -257,7 +257,7 @@ public class InGameUIHandler : MonoBehaviour {
 				StoreScript.product= "15lives.frogflies";
 				GoogleIAB.queryInventory(StoreScript.productIDs);
 			}
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "40Lives":
 			
@@ -279,7 +279,7 @@ public class InGameUIHandler : MonoBehaviour {
 				StoreScript.product= "80lives.frogflies";
 				GoogleIAB.queryInventory(StoreScript.productIDs);
 			}
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		// Back from the store returns to game over, because the store opens only when no lives
 		// remain.
@@ -290,13 +290,13 @@ public class InGameUIHandler : MonoBehaviour {
 			GameEngine.CurrentLayer = "Base";
 			Object.Destroy(StoreUIScreen);
 			
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		}
 	}
 	
 	void ContinueScreenEvent(ButtonEventArgs arg){
-		switch(((GameObject)arg.Container.transform.parent.gameObject).name){
+		switch(arg.Container.transform.parent.gameObject.name){
 		// Spending a life happens later, in gamePlayContinue, once the 3 s countdown in MainClass
 		// ends.
 		case "Yes":
@@ -305,14 +305,14 @@ public class InGameUIHandler : MonoBehaviour {
 			MainClass.gamePStateObj = MainClass.GamePlayState.GameContinue;
 			// The button's grandparent is the whole continue screen.
 			Object.Destroy(arg.Container.transform.parent.parent.gameObject);
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "No":
 			currObj = Instantiate(GameOverPrefab) as GameObject;
 			currObj.transform.FindChild("ScoreText").FindChild("ScoreText").GetComponent<exSpriteFont>().text = MainClass.TotalPoints.ToString();
 			GameEngine.CurrentLayer = "Base";
 			Object.Destroy(arg.Container.transform.parent.parent.gameObject);
-			Debug.Log(((GameObject)arg.Container.transform.parent.gameObject).name);
+			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		}
 	}

@@ -37,10 +37,10 @@ public class MainMenu : MonoBehaviour
 	
 		string url = URL+"Key="+Key+"&method="+method + "&FacebookID="+fbId;
 		
-		print(("getAppResponse=================> "+url).ToString());
+		print("getAppResponse=================> "+url);
 		
 	 
-		Dictionary<string, string> ht = JsonServiceParser.ServiceResult.GetData (url) as Dictionary<string, string>;
+		Dictionary<string, string> ht = JsonServiceParser.ServiceResult.GetData (url);
 		
 		return ht;
 	}
@@ -53,11 +53,11 @@ public class MainMenu : MonoBehaviour
 	
 		string url = URL+"Key="+Key+"&method="+method + "&FacebookID="+fbId;
 		
-		print(("deleteAppResponse=================> "+url).ToString());
+		print("deleteAppResponse=================> "+url);
 		
 		 
 		
-		Dictionary<string, string> ht = JsonServiceParser.ServiceResult.GetData (url) as Dictionary<string, string>;
+		Dictionary<string, string> ht = JsonServiceParser.ServiceResult.GetData (url);
 		
 		return ht;
 	}
@@ -89,7 +89,7 @@ public class MainMenu : MonoBehaviour
 
 				if (ht.ContainsKey ("message")) {
 
-				if (ht ["message"].ToString () == "Record Found") {
+				if (ht ["message"] == "Record Found") {
 				
 				if(ht.ContainsKey ("AcceptRqquestCount")){
 				
@@ -113,11 +113,11 @@ public class MainMenu : MonoBehaviour
                			   }
                
               		 }else{
-                             print(" message fail! >>>>>"+ ht ["message"].ToString ()) ;
+                             print(" message fail! >>>>>"+ ht ["message"]) ;
                              }
                             
                            
-                           print(ht ["message"].ToString ());
+                           print(ht ["message"]);
 
 		  }else {
                        Debug.Log("message key not found");
@@ -261,7 +261,7 @@ public class MainMenu : MonoBehaviour
 				{
 				if (ht.ContainsKey ("message")) {
 
-				if (ht ["message"].ToString () == "Record Found") {
+				if (ht ["message"] == "Record Found") {
 				
 				if(ht.ContainsKey ("AcceptRqquestCount")){
 				
@@ -287,11 +287,11 @@ public class MainMenu : MonoBehaviour
                			   }
                
               		 }else{
-                             print(" message fail! >>>>>"+ ht ["message"].ToString ()) ;
+                             print(" message fail! >>>>>"+ ht ["message"]) ;
                              }
                             
                            
-                           print(ht ["message"].ToString ());
+                           print(ht ["message"]);
 
 		  }else {
                        Debug.Log("message key not found");

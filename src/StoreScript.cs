@@ -110,7 +110,7 @@ public class StoreScript : MonoBehaviour {
 		Dictionary<string, string> articleParams = new Dictionary<string, string>();
 		articleParams.Add("Country", Country);
 		articleParams.Add("Language", Language);
-		articleParams.Add("Device", SystemInfo.deviceModel.ToString());
+		articleParams.Add("Device", SystemInfo.deviceModel);
 		FlurryAndroid.logEvent ("Game Launch count", articleParams);
 		
 		if(!PlayerPrefs.HasKey("AppDownLoadCount"))
