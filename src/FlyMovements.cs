@@ -267,7 +267,6 @@ public class FlyMovements : MonoBehaviour {
 		if(Physics.Raycast(transform.position, -Vector3.up, out hit, 1.5f))
 		{
 			GameObject frogObj = hit.collider.gameObject;
-			FrogManager FrogScriptRef = scriptHolderObj.GetComponent<FrogManager>();
 			
 					if(frogObj.tag == "frog")
 					{			

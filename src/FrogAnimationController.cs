@@ -78,7 +78,7 @@ public class FrogAnimationController : MonoBehaviour {
 		frogBody.GetComponent<exSpriteAnimation>().Stop();
 		Armor.GetComponent<exSpriteAnimation>().Stop();
 		state = FrogAnimState.No_Action;
-		delayTimer = Time.time + 1f;;
+		delayTimer = Time.time + 1f;
 		isFrogDieAnim = false;
 	}
 	

@@ -30,8 +30,7 @@ public class FrogManager : MonoBehaviour {
 		scoreText.text = MainClass.TotalPoints.ToString();
 		
 		// The bar reads 1.0 after ten catches since the last non-final frog death reset the count.
-		float a = MainClass.CatchTotalFlies/10.0f;
-		ProgressBar.renderer.material.SetFloat("_Progress",a);
+		ProgressBar.renderer.material.SetFloat("_Progress",MainClass.CatchTotalFlies/10.0f);
 	}
 	
 	public void changeFrogColor(GameObject currFrog)
@@ -114,8 +113,7 @@ public class FrogManager : MonoBehaviour {
 	{
 		// The tongue length is the vertical gap between the fly's and frog's parents.
 		float posDiff = Mathf.Abs(currFly.transform.parent.position.y - currFrog.transform.parent.position.y);
-		float targetPos = posDiff;
-		createTonguAnim(currFrog,targetPos);
+		createTonguAnim(currFrog,posDiff);
 	}
 			
 	public void frogAnimFinished(GameObject currentFrog,bool isFrogDieAnim)

@@ -114,7 +114,7 @@ public class InGameUIHandler : MonoBehaviour {
 						 	      Time.timeScale = 1;
 						 	      PlayerPrefs.SetInt("RestartCount",0);
 					 		      Application.LoadLevel("InGame");
-							 	  Dictionary<string, string> delDict = MainMenu.deleteAppResponse(strId);
+							 	  MainMenu.deleteAppResponse(strId);
 						 	      EtceteraAndroid.showAlert("Frog Vs. Flies","3 Friends Helped you!","OK");
 						 	      return;
 					 	      }
@@ -402,7 +402,7 @@ public class InGameUIHandler : MonoBehaviour {
 			
 			
 			if(MainClass.TotalLives > 0){
-				GameObject ctiOba = Instantiate(ContinueScreenPrefab) as GameObject;
+				Instantiate(ContinueScreenPrefab);
 				GameEngine.CurrentLayer = "Continue";
 			}else{
 				createGameLockScreen();
@@ -411,7 +411,7 @@ public class InGameUIHandler : MonoBehaviour {
 			
 		}else{
 			if(MainClass.TotalLives > 0){
-				GameObject ctiObb = Instantiate(ContinueScreenPrefab) as GameObject;
+				Instantiate(ContinueScreenPrefab);
 				GameEngine.CurrentLayer = "Continue";
 			}else{
 				// With no lives below the lock threshold, the store is shown so the player can buy

@@ -40,9 +40,7 @@ public class MainMenu : MonoBehaviour
 		print("getAppResponse=================> "+url);
 		
 	 
-		Dictionary<string, string> ht = JsonServiceParser.ServiceResult.GetData (url);
-		
-		return ht;
+		return JsonServiceParser.ServiceResult.GetData (url);
 	}
 	
 	public static Dictionary<string, string> deleteAppResponse (String fbId)
@@ -57,9 +55,7 @@ public class MainMenu : MonoBehaviour
 		
 		 
 		
-		Dictionary<string, string> ht = JsonServiceParser.ServiceResult.GetData (url);
-		
-		return ht;
+		return JsonServiceParser.ServiceResult.GetData (url);
 	}
 	
 	
@@ -100,7 +96,7 @@ public class MainMenu : MonoBehaviour
 					
 					  PlayerPrefs.SetInt ("RestartCount", 0);
 					
-					Dictionary<string, string> htDelete = deleteAppResponse (fbId);
+					deleteAppResponse (fbId);
 					EtceteraAndroid.showAlert("Frog Vs. Flies","3 Friends Helped you!","OK");
 					return;
                                       }
@@ -274,7 +270,7 @@ public class MainMenu : MonoBehaviour
 					
 					Application.LoadLevel ("InGame");
 					
-					Dictionary<string, string> htDelete = deleteAppResponse (fbId);
+					deleteAppResponse (fbId);
 					EtceteraAndroid.showAlert("Frog Vs. Flies","3 Friends Helped you!","OK");
 					return;
                                       }
@@ -487,9 +483,7 @@ public class MainMenu : MonoBehaviour
 			
 				if(PlayerPrefs.HasKey("TotalPlayerFrogVsFly"))
 				{
-					string[] displayValue = new string[2];
-			
-					displayValue = HighScoreManager.displayHighScore("FrogVsFly");
+					string[] displayValue = HighScoreManager.displayHighScore("FrogVsFly");
 			
 					string score = displayValue[1];
 					EtceteraAndroid.showEmailComposer(string.Empty,"Beat my High score","Hey I just scored ("+score.Split('\n')[0]+") in “Frog Vs. Flies”, I think you should try it out once, the game is extremely fun and very interesting to play.<br/>url : http://share.example/app",true);
@@ -629,9 +623,7 @@ public class MainMenu : MonoBehaviour
 		{
 
 			 print("Leaderboard  available");
-			string[] displayValue = new string[2];
-			
-			displayValue = HighScoreManager.displayHighScore("FrogVsFly");
+			string[] displayValue = HighScoreManager.displayHighScore("FrogVsFly");
 			
 			(HSObj.transform.FindChild("ScoreBoardText").FindChild("PlayerName")).GetComponent<exSpriteFont>().text 
 				= displayValue[0];

@@ -25,7 +25,6 @@ public class XMLParsingClass : MonoBehaviour {
 	{
 		if(GUI.Button(new Rect(200,250,100,100),"CreateXMLFile")) 
 		{
-			PlayerSelection = null;
 			PlayerSelection = new PlayerPrefeb();
 			PlayerSelection.POS = fPos;
 			PlayerSelection.FrogName = name;
@@ -43,10 +42,8 @@ public class XMLParsingClass : MonoBehaviour {
 		bool tempSaveBoolResult =false;
 		try
 		{
-			string tempSaveString = string.Empty; 
-			
 			//converting PlayerPrefebs(class) into string XML doc
-			tempSaveString = Serialize(typeof(PlayerPrefeb),PlayerSelection);
+			string tempSaveString = Serialize(typeof(PlayerPrefeb),PlayerSelection);
 			
 			tempSaveBoolResult = SavePlayerData("11",tempSaveString);
 		}
@@ -91,32 +88,27 @@ public class XMLParsingClass : MonoBehaviour {
 	
 	public static  bool SavePlayerData(string playerID, string gameData)
 	{
-		bool result = true;
         print(File.Exists(Path.Combine(Application.dataPath, playerID + ".xml")) + "  = fffffffffff = "+ gameData);
         
         /* Save Data to xml */
         File.WriteAllText(Path.Combine(Application.dataPath, playerID + ".xml"), gameData);
-		return result;
+		return true;
 	}
 	
 	public static bool LoadPlayerData(string playerID , ref string gameData)
 	{
-		bool result = false;
-		
 		/* Get Data from xml */
 		gameData = File.ReadAllText(Path.Combine(Application.dataPath, playerID + ".xml"));
 
-		result = true;
-		return result;
+		return true;
 	}
 	
 	public static string Serialize(System.Type objectType,object serializableObject)
 	{
-		string finalString = string.Empty;
 		XmlSerializer srz = new XmlSerializer(objectType);
 		TextWriter writer = new StringWriter();
 		srz.Serialize(writer,serializableObject);
-		finalString = writer.ToString();
+		string finalString = writer.ToString();
 		
 		srz = null;
 		writer.Close();
@@ -127,10 +119,9 @@ public class XMLParsingClass : MonoBehaviour {
 	
 	public static object Deserialize(System.Type objectType,string serializedString)
 	{
-		object tempObj =  new object();
 		XmlSerializer srz = new XmlSerializer(objectType);
 		TextReader reader = new StringReader(serializedString);
-		tempObj = srz.Deserialize(reader);
+		object tempObj = srz.Deserialize(reader);
 		
 		reader.Close();
 		reader = null;
