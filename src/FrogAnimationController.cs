@@ -86,7 +86,7 @@ public class FrogAnimationController : MonoBehaviour {
 	{
 		// The frog count scales every award, so with three frogs a normal fly gives 3 points and a
 		// timer fly 9.
-		int gamemode = this.ScriptHolderObj.GetComponent<GridManager>().FrogList.Count;
+		int frogCount = this.ScriptHolderObj.GetComponent<GridManager>().FrogList.Count;
 		if(currFly.name=="NormalFly")
 		{
 			MainClass.NoOfFlies++;
@@ -96,8 +96,8 @@ public class FrogAnimationController : MonoBehaviour {
 			{
 				SoundManager.PlaySound(9);
 			}
-			MainClass.TotalPoints += 1*gamemode;
-			currFlyPoints(currFly.transform.position,1*gamemode);
+			MainClass.TotalPoints += 1*frogCount;
+			currFlyPoints(currFly.transform.position,1*frogCount);
 			Destroy(currFly);
 		}
 		else if(currFly.name=="TimerFly")
@@ -108,8 +108,8 @@ public class FrogAnimationController : MonoBehaviour {
 			{
 				SoundManager.PlaySound(9);
 			}
-			MainClass.TotalPoints += 3*gamemode;
-			currFlyPoints(currFly.transform.position,3*gamemode);
+			MainClass.TotalPoints += 3*frogCount;
+			currFlyPoints(currFly.transform.position,3*frogCount);
 			Destroy(currFly);
 		}
 		else if(currFly.name=="ArmorFly")
@@ -124,8 +124,8 @@ public class FrogAnimationController : MonoBehaviour {
 				{
 					SoundManager.PlaySound(9);
 				}
-				MainClass.TotalPoints += 5*gamemode;
-				currFlyPoints(currFly.transform.position,5*gamemode);
+				MainClass.TotalPoints += 5*frogCount;
+				currFlyPoints(currFly.transform.position,5*frogCount);
 				Destroy(currFly);
 			}
 			else if(currFly.GetComponent<FlyMovements>().isArmorFlyTrigger)
@@ -147,8 +147,8 @@ public class FrogAnimationController : MonoBehaviour {
 				SoundManager.PlaySound(9);
 				MainClass.NoOfFlies++;
 				MainClass.CatchTotalFlies++;
-				MainClass.TotalPoints += 15*gamemode;
-				currFlyPoints(currFly.transform.position,15*gamemode);
+				MainClass.TotalPoints += 15*frogCount;
+				currFlyPoints(currFly.transform.position,15*frogCount);
 				Destroy(currFly);
 			}
 			else
@@ -338,12 +338,12 @@ public class FrogAnimationController : MonoBehaviour {
 	
 	private void currFlyPoints(Vector3 pos,int score)
 	{
-		float multi = 0;
+		float yOffset = 0;
 		GameObject flyPointsObj = Instantiate(flyPointsPrefab) as GameObject;
 		// Labels for flies below y = -1 are lifted by half a unit.
 		if(pos.y < -1f)
-			multi = 0.5f;
-		flyPointsObj.transform.position = new Vector3(pos.x,pos.y+multi,pos.z);
+			yOffset = 0.5f;
+		flyPointsObj.transform.position = new Vector3(pos.x,pos.y+yOffset,pos.z);
 		flyPointsObj.transform.FindChild("PointText").GetComponent<exSpriteFont>().text = score.ToString();
 		iTween.ScaleTo(flyPointsObj,iTween.Hash("scale",new Vector3(1.1f,1.1f,1.1f),"time",0.4f,"easetype",iTween.EaseType.linear,"ignoretimescale",true));
 		Destroy(flyPointsObj,0.5f);

@@ -99,14 +99,14 @@ public class FrogManager : MonoBehaviour {
 		
 		frogTongueDis.transform.position = new Vector3(pos.x,pos.y,pos.z+0.1f);
 		
-		FrogTongueAnim objScript = frogTongueDis.transform.GetChild(0).GetComponent<FrogTongueAnim>();
-		objScript.targetPos = targetPos;
-		objScript.ScriptHolderObj = gameObject;
-		objScript.currFrog = currFrog;
+		FrogTongueAnim tongueAnim = frogTongueDis.transform.GetChild(0).GetComponent<FrogTongueAnim>();
+		tongueAnim.targetPos = targetPos;
+		tongueAnim.ScriptHolderObj = gameObject;
+		tongueAnim.currFrog = currFrog;
 		
-		FrogAnimationController objScript2 = currFrog.transform.parent.GetComponent<FrogAnimationController>();
-		objScript2.state = FrogAnimationController.FrogAnimState.PlayEat_Anim;
-		objScript2.isEatAnimation = false;
+		FrogAnimationController frogAnim = currFrog.transform.parent.GetComponent<FrogAnimationController>();
+		frogAnim.state = FrogAnimationController.FrogAnimState.PlayEat_Anim;
+		frogAnim.isEatAnimation = false;
 	}
 	
 	public void frogTongueFire(GameObject currFrog,GameObject currFly)
@@ -190,23 +190,23 @@ public class FrogManager : MonoBehaviour {
 		GameObject dface = deathList[0];
 		// The death face follows the color-named child tagged frog; lists need four entries in
 		// Blue, Green, Red, Yellow order.
-		foreach(Transform a in currFrog.transform)
+		foreach(Transform child in currFrog.transform)
 		{
-			if(a.tag == "frog")
+			if(child.tag == "frog")
 			{
-				if(a.name == "Blue")	
+				if(child.name == "Blue")	
 				{
 					dface = deathList[0];
 				}
-				else if(a.name == "Green")
+				else if(child.name == "Green")
 				{
 					dface = deathList[1];
 				}
-				else if(a.name == "Red")
+				else if(child.name == "Red")
 				{
 					dface = deathList[2];
 				}
-				else if(a.name == "Yellow")
+				else if(child.name == "Yellow")
 				{
 					dface = deathList[3];
 				}

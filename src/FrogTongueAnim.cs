@@ -6,7 +6,7 @@ using UnityEngine;
 public class FrogTongueAnim : MonoBehaviour {
 	
 	public float targetPos;
-	float speed;
+	float legTime;
 	
 	public GameObject flyPrefab;
 	public GameObject ScriptHolderObj;
@@ -23,18 +23,18 @@ public class FrogTongueAnim : MonoBehaviour {
 	
 		isHitFly = false;
 		// Each leg's time grows with length: a 5-unit tongue takes 0.1 s out and 0.1 s back.
-		speed = (targetPos / 2f)*0.04f;
+		legTime = (targetPos / 2f)*0.04f;
 		Invoke("initAnim",0.1f);
 	}
 	
 	void initAnim()
 	{
-		iTween.ScaleTo(transform.parent.gameObject,iTween.Hash("y",targetPos,"time",speed,"easetype",iTween.EaseType.linear,"oncomplete","hitTarget","oncompletetarget",gameObject));
+		iTween.ScaleTo(transform.parent.gameObject,iTween.Hash("y",targetPos,"time",legTime,"easetype",iTween.EaseType.linear,"oncomplete","hitTarget","oncompletetarget",gameObject));
 	}
 	
 	void hitTarget()
 	{
-		iTween.ScaleTo(transform.parent.gameObject,iTween.Hash("y",0.1f,"time",speed,"easetype",iTween.EaseType.linear,"oncomplete","goBack","oncompletetarget",gameObject));
+		iTween.ScaleTo(transform.parent.gameObject,iTween.Hash("y",0.1f,"time",legTime,"easetype",iTween.EaseType.linear,"oncomplete","goBack","oncompletetarget",gameObject));
 	}
 	
 	void goBack()
@@ -49,12 +49,12 @@ public class FrogTongueAnim : MonoBehaviour {
 			return;
 		}
 		
-		GameObject tongueObj = other.gameObject;
-		if(tongueObj.tag == "fly")
+		GameObject hitObj = other.gameObject;
+		if(hitObj.tag == "fly")
 		{
 			SoundManager.PlaySound(5);
 			GameObject currFrogObj = currFrog.transform.parent.gameObject;
-			GameObject flyObj = tongueObj.transform.parent.gameObject;
+			GameObject flyObj = hitObj.transform.parent.gameObject;
 			
 			FrogAnimationController currFrogAnimObh = currFrogObj.GetComponent<FrogAnimationController>();
 			currFrogAnimObh.ScriptHolderObj = ScriptHolderObj;
@@ -62,7 +62,7 @@ public class FrogTongueAnim : MonoBehaviour {
 			
 			// A catch counts only when the frog and fly object names match; any other fly kills
 			// the frog.
-			if(currFrog.name == tongueObj.name)
+			if(currFrog.name == hitObj.name)
 			{
 				isHitFly = true;
 				

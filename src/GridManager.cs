@@ -223,7 +223,7 @@ public class GridManager : MonoBehaviour {
             int frogIdx = frogIndex[Random.Range(0, frogIndex.Count)];
 
             GameObject tempPref = null;
-            string tagName;
+            string frogName;
             // The fourth frog becomes the king when none is on the board yet. With fewer frogs an
             // existing king pulls the new normal frog next to it if a neighbouring cell is free.
             if (FrogList.Count == 3)
@@ -231,18 +231,18 @@ public class GridManager : MonoBehaviour {
                 if (isFrogNameAvailable("KingFrog"))
                 {
                     tempPref = kFrogPrefList[frogIdx];
-                    tagName = "KingFrog";
+                    frogName = "KingFrog";
                 }
                 else
                 {
                     tempPref = nFrogPrefList[frogIdx];
-                    tagName = "NormFrog";
+                    frogName = "NormFrog";
                 }
             }
             else
             {
                 tempPref = nFrogPrefList[frogIdx];
-                tagName = "NormFrog";
+                frogName = "NormFrog";
                 if (!isFrogNameAvailable("KingFrog"))
                 {
                     int idx = checkKingFrogGrid();
@@ -257,7 +257,7 @@ public class GridManager : MonoBehaviour {
             GameObject tempFrog = Instantiate(tempPref) as GameObject;
             Vector3 gridPos = GridList[randIdx].transform.localPosition;
             tempFrog.transform.position = new Vector3(gridPos.x, gridPos.y + 0.34f, -1);
-            tempFrog.name = tagName;
+            tempFrog.name = frogName;
 
             GridInfo[randIdx] = 1;
             FrogInfo[frogIdx] = 1;
@@ -266,7 +266,7 @@ public class GridManager : MonoBehaviour {
             SoundManager.PlaySound(8);
             
             
-            if (tagName == "KingFrog" && !PlayerPrefs.HasKey("Tuts_5"))
+            if (frogName == "KingFrog" && !PlayerPrefs.HasKey("Tuts_5"))
             {
                 // Input is routed to the "Disable" layer for the tutorial, and kFrogHelpScreen
                 // restores the saved layer.
@@ -413,7 +413,7 @@ public class GridManager : MonoBehaviour {
         }
         currFrog = currFrog.transform.parent.gameObject;
         int currIdx = getCurrFrogIndex(currFrog);
-        float swapVeloctiy = 0.02f;
+        float swapTime = 0.02f;
 
         if (swipeId > 0) {
             if (currIdx < GridList.Count - 1) {
@@ -425,7 +425,7 @@ public class GridManager : MonoBehaviour {
                     GridInfo[currIdx] = 0;
                     GridInfo[currIdx+1] = 1;
                     Vector3 gridPos = GridList[currIdx + 1].transform.localPosition;
-                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapVeloctiy, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
+                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapTime, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
                 }
                 else {  // for right swap
                     foreach (Transform tempChild in otherFrog.transform)
@@ -441,9 +441,9 @@ public class GridManager : MonoBehaviour {
                     }
 
                     Vector3 gridPos = GridList[currIdx + 1].transform.localPosition;
-                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapVeloctiy, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
+                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapTime, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
                     gridPos = GridList[currIdx].transform.localPosition;
-                    iTween.MoveTo(otherFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapVeloctiy, "ignoretimescale", true, "easetype", iTween.EaseType.linear));
+                    iTween.MoveTo(otherFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapTime, "ignoretimescale", true, "easetype", iTween.EaseType.linear));
                 }
             }
             else { 
@@ -459,7 +459,7 @@ public class GridManager : MonoBehaviour {
                     GridInfo[currIdx] = 0;
                     GridInfo[currIdx - 1] = 1;
                     Vector3 gridPos = GridList[currIdx - 1].transform.localPosition;
-                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapVeloctiy, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
+                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapTime, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
                 }
                 else {  // for left swap
                     foreach (Transform tempChild in otherFrog.transform)
@@ -475,9 +475,9 @@ public class GridManager : MonoBehaviour {
                     }
 
                     Vector3 gridPos = GridList[currIdx - 1].transform.localPosition;
-                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapVeloctiy, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
+                    iTween.MoveTo(currFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapTime, "ignoretimescale", true, "easetype", iTween.EaseType.linear, "oncomplete", "moveCompleted", "oncompletetarget", this.gameObject));
                     gridPos = GridList[currIdx].transform.localPosition;
-                    iTween.MoveTo(otherFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapVeloctiy, "ignoretimescale", true, "easetype", iTween.EaseType.linear));
+                    iTween.MoveTo(otherFrog, iTween.Hash("position", new Vector3(gridPos.x, gridPos.y + 0.34f, -1), "time", swapTime, "ignoretimescale", true, "easetype", iTween.EaseType.linear));
                 }
 
             }
@@ -537,17 +537,17 @@ public class GridManager : MonoBehaviour {
             return;
         }
         int frogIdx = 0;
-        string tagName = string.Empty;
+        string frogName = string.Empty;
         List<GameObject> tempPref = null;
         if (currFrog.transform.parent.name == "KingFrog")
         {
             tempPref = kFrogPrefList;
-            tagName = "KingFrog";
+            frogName = "KingFrog";
         }
         else
         {
             tempPref = nFrogPrefList;
-            tagName = "NormalFrog";
+            frogName = "NormalFrog";
         }
 
         if (currFrog.name == "Blue")
@@ -573,7 +573,7 @@ public class GridManager : MonoBehaviour {
 
             // The new frog takes the old frog's position, so its cell and GridInfo do not change.
             tempFrog.transform.position = currFrog.transform.parent.position;
-            tempFrog.name = tagName;
+            tempFrog.name = frogName;
 
             FrogList.Add(tempFrog);
             

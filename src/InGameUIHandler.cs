@@ -70,9 +70,9 @@ public class InGameUIHandler : MonoBehaviour {
 		case "PlayAgain":
 			checkPlayGameEvent();
 			
-			Dictionary<string, string> dictLap = new Dictionary<string, string>();
-			dictLap.Add("Play Count", string.Empty);
-			FlurryAndroid.logEvent("Total Play Count", dictLap);
+			Dictionary<string, string> parameter = new Dictionary<string, string>();
+			parameter.Add("Play Count", string.Empty);
+			FlurryAndroid.logEvent("Total Play Count", parameter);
 			Debug.Log(arg.Container.transform.parent.gameObject.name);
 			break;
 		case "Share":
@@ -329,9 +329,9 @@ public class InGameUIHandler : MonoBehaviour {
 		GetComponent<MainClass>().setLivesValues();
 		for(int i=0;i< GetComponent<GridManager>().FrogList.Count;i++){
 		    GetComponent<GridManager>().FrogList[i].SetActive(true);
-			Transform _tempFogTransform =  GetComponent<GridManager>().FrogList[i].transform;
-			_tempFogTransform.GetComponent<FrogAnimationController>().resetFrogAnim();
-			foreach(Transform child in _tempFogTransform){
+			Transform frogTransform =  GetComponent<GridManager>().FrogList[i].transform;
+			frogTransform.GetComponent<FrogAnimationController>().resetFrogAnim();
+			foreach(Transform child in frogTransform){
 				// Only the first child tagged "frog" has its collider turned back on.
 				if(child.tag == "frog"){
 					child.collider.enabled = true;

@@ -107,21 +107,21 @@ public class StoreScript : MonoBehaviour {
 	
 	void SetDownLoadCount()
 	{
-		Dictionary<string, string> articleParams = new Dictionary<string, string>();
-		articleParams.Add("Country", Country);
-		articleParams.Add("Language", Language);
-		articleParams.Add("Device", SystemInfo.deviceModel);
-		FlurryAndroid.logEvent ("Game Launch count", articleParams);
+		Dictionary<string, string> eventParams = new Dictionary<string, string>();
+		eventParams.Add("Country", Country);
+		eventParams.Add("Language", Language);
+		eventParams.Add("Device", SystemInfo.deviceModel);
+		FlurryAndroid.logEvent ("Game Launch count", eventParams);
 		
 		if(!PlayerPrefs.HasKey("AppDownLoadCount"))
 		{
-			FlurryAndroid.logEvent ("Downloads", articleParams);
+			FlurryAndroid.logEvent ("Downloads", eventParams);
 			PlayerPrefs.SetString("AppDownLoadCount","1");
 		}
 		
-		Dictionary<string, string> articleFPMCParams = new Dictionary<string, string>();
-		articleFPMCParams.Add("Day", System.DateTime.Now.DayOfWeek.ToString());
-		FlurryAndroid.logEvent ("Week Days", articleFPMCParams);	
+		Dictionary<string, string> dayParams = new Dictionary<string, string>();
+		dayParams.Add("Day", System.DateTime.Now.DayOfWeek.ToString());
+		FlurryAndroid.logEvent ("Week Days", dayParams);	
 		
 		Debug.Log("SetDownLoadCount=====================> ");
 	}	
@@ -129,7 +129,7 @@ public class StoreScript : MonoBehaviour {
 	
 	private void PurchaseSuccessfulEvent( GooglePurchase purchase )
 	{
-		Dictionary<string, string> articleParams = new Dictionary<string, string>();
+		Dictionary<string, string> eventParams = new Dictionary<string, string>();
 		inAppEvent = true;
 		Debug.Log("PurchaseSuccessfulEvent---------->");
 		EtceteraAndroid.hideProgressDialog();
@@ -137,32 +137,32 @@ public class StoreScript : MonoBehaviour {
 		{
 			EtceteraAndroid.showAlert("Purchase Sucessfully", "5 Lives Purchase Successfully.", "Ok");	
 			MainClass.TotalLives = MainClass.TotalLives + 5;
-			articleParams.Add("Purchased", "5 Lives");
-			FlurryAndroid.logEvent ("Store Purchases???", articleParams,false);
+			eventParams.Add("Purchased", "5 Lives");
+			FlurryAndroid.logEvent ("Store Purchases???", eventParams,false);
 			Debug.Log("purchased product:-> "+purchase.productId);
 		}
 		else if(purchase.productId == productIDs[1])
 		{
 			EtceteraAndroid.showAlert("Purchase Sucessfully", "15 Lives Purchase Successfully.", "Ok");	
 			MainClass.TotalLives = MainClass.TotalLives + 15;
-			articleParams.Add("Purchased", "15 Lives");
-			FlurryAndroid.logEvent ("Store Purchases???", articleParams,false);
+			eventParams.Add("Purchased", "15 Lives");
+			FlurryAndroid.logEvent ("Store Purchases???", eventParams,false);
 			Debug.Log("purchased product:-> "+purchase.productId);	
 		}
 		else if(purchase.productId == productIDs[2])
 		{
 			EtceteraAndroid.showAlert("Purchase Sucessfully", "40 Lives Purchase Successfully.", "Ok");	
 			MainClass.TotalLives = MainClass.TotalLives + 40;
-			articleParams.Add("Purchased", "40 Lives");
-			FlurryAndroid.logEvent ("Store Purchases???", articleParams,false);
+			eventParams.Add("Purchased", "40 Lives");
+			FlurryAndroid.logEvent ("Store Purchases???", eventParams,false);
 			Debug.Log("purchased product:-> "+purchase.productId);		
 		}
 		else if(purchase.productId == productIDs[3])
 		{
 			EtceteraAndroid.showAlert("Purchase Sucessfully", "80 Lives Purchase Successfully.", "Ok");	
 			MainClass.TotalLives = MainClass.TotalLives + 80;
-			articleParams.Add("Purchased", "80 Lives");
-			FlurryAndroid.logEvent ("Store Purchases???", articleParams,false);
+			eventParams.Add("Purchased", "80 Lives");
+			FlurryAndroid.logEvent ("Store Purchases???", eventParams,false);
 			Debug.Log("purchased product:-> "+purchase.productId);			
 		}
 		else if(purchase.productId == productIDs[4])
@@ -178,8 +178,8 @@ public class StoreScript : MonoBehaviour {
 			else 
 			{
 				EtceteraAndroid.showAlert("Purchase Sucessful", "Remove Ads Purchased Successfully.", "Ok");	
-				articleParams.Add("Purchased", "RemoveAdds");
-				FlurryAndroid.logEvent ("Store Purchases???", articleParams,false);
+				eventParams.Add("Purchased", "RemoveAdds");
+				FlurryAndroid.logEvent ("Store Purchases???", eventParams,false);
 			}
 			AdMobAndroid.destroyBanner();
 		}
