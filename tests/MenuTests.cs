@@ -53,7 +53,7 @@ public class MenuTests : GameTest
 	}
 
 	/// <summary>The game over screen through the store's Back.</summary>
-	static void GameOverScreen()
+	static void ShowGameOverScreen()
 	{
 		PlayerPrefs.SetInt("RestartCount", 0);
 		Die();
@@ -67,7 +67,7 @@ public class MenuTests : GameTest
 	static void Online() { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
 
 	[Fact]
-	public void Job01_MenuStart()
+	public void MenuStart()
 	{
 		Host.Load("Splash");
 		Host.Frame();
@@ -89,7 +89,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_Play()
+	public void Play()
 	{
 		StartMenu();
 		Tap("PlayGame");
@@ -115,7 +115,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_ShareFromMenu()
+	public void ShareFromMenu()
 	{
 		StartMenu();
 		Tap("Share");
@@ -125,7 +125,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_HighScores()
+	public void HighScores()
 	{
 		HighScoreManager.saveHighScore(30, "Me", "FrogVsFly");
 		HighScoreManager.saveHighScore(50, "Ann", "FrogVsFly");
@@ -153,7 +153,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_Settings()
+	public void Settings()
 	{
 		StartMenu();
 		Tap("Settings");
@@ -200,7 +200,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_Help()
+	public void Help()
 	{
 		StartMenu();
 		Tap("Help");
@@ -222,7 +222,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_ButtonFocus()
+	public void ButtonFocus()
 	{
 		StartMenu();
 		Assert.Equal("BrownFont", Font("Share"));
@@ -247,7 +247,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_GameOverScreen()
+	public void GameOverScreen()
 	{
 		// The fifth game over with no lives locks at once; 3 friends' help at PlayAgain clears it.
 		SetLock(4);
@@ -267,14 +267,14 @@ public class MenuTests : GameTest
 		Assert.Equal("3 Friends Helped you!", Etc.AlertMessage);
 		Assert.Equal(0, web.AcceptedRequests("fb"));
 		Assert.Contains(FlurryAndroid.Events, e => e.Name == "Total Play Count");
-		GameOverScreen();
+		ShowGameOverScreen();
 		Tap("MainMenu");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
-	public void Job23_LockScreen()
+	public void LockScreen()
 	{
 		SetLock(5, 0, 60);
 		StartMenu();
@@ -296,7 +296,7 @@ public class MenuTests : GameTest
 		Assert.False(Locked);
 		Assert.Equal("Base", Layer);
 		// In the game: it hides the game over screen and brings it back.
-		GameOverScreen();
+		ShowGameOverScreen();
 		SetLock(5);
 		Tap("PlayAgain");
 		Host.Frame();
@@ -308,7 +308,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_StoreScriptStart()
+	public void StoreScriptStart()
 	{
 		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		IxlaVel.Gaming.Plugins.DeviceDetailAndroid.SimCountryCode = "IND";
@@ -336,7 +336,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_XMLParsingClass()
+	public void XMLParsingClass()
 	{
 		string file = Path.Combine(Application.dataPath, "11.xml");
 		File.Delete(file);
@@ -364,7 +364,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job28_ProgressBar()
+	public void ProgressBar()
 	{
 		Host.Load("Splash");
 		Material bar = GameObject.Find("Quad").renderer.material;
@@ -374,7 +374,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job29_BufferManager()
+	public void BufferManager()
 	{
 		StartMenu();
 		Button play = GameObject.Find("PlayGame").transform.GetChild(0).GetComponent<Button>();
@@ -404,7 +404,7 @@ public class MenuTests : GameTest
 		if (help != "") Web(help[0] - '0', !help.EndsWith("down"));
 		if (help.EndsWith("nofb")) PlayerPrefs.DeleteKey("fbId");
 		PlayerPrefs.SetInt("Tuts_1", 1);
-		if (inGame) GameOverScreen(); else StartMenu();
+		if (inGame) ShowGameOverScreen(); else StartMenu();
 		SetLock(restarts, day, since);
 		Tap(inGame ? "PlayAgain" : "PlayGame");
 		Host.Frame();

@@ -16,7 +16,7 @@ public class OverlayTests : GameTest
 	/// <summary>An insect of another colour reaches the only frog: game over.</summary>
 	static void Kill() { Drop(Normal, (Col + 1) % 4, Cell, 0); Wait(2.5f); }
 
-	static void GameOver(int lives, int restarts, bool score)
+	static void EndGame(int lives, int restarts, bool score)
 	{
 		PlayerPrefs.SetInt("LivesCount", lives);
 		PlayerPrefs.SetInt("RestartCount", restarts);
@@ -43,7 +43,7 @@ public class OverlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_Pause()
+	public void Pause()
 	{
 		StartGame();
 		NoSpawns();
@@ -86,9 +86,9 @@ public class OverlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_GameOver()
+	public void GameOver()
 	{
-		GameOver(3, 0, true);
+		EndGame(3, 0, true);
 		Assert.Equal("Sound4", Sounds[0].clip.name);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(new KeyValuePair<int, float>(16332, 1), Assert.Single(SwarmLeaderboard.Scores));
@@ -108,7 +108,7 @@ public class OverlayTests : GameTest
 	[InlineData(0, 4, "GameLockScreen(Clone)", "Lock")]
 	public void GameOver_Branches(int lives, int restarts, string screen, string layer)
 	{
-		GameOver(lives, restarts, false);
+		EndGame(lives, restarts, false);
 		Assert.NotNull(Find(screen));
 		Assert.Equal(layer, Layer);
 		Assert.Equal(restarts + 1, PlayerPrefs.GetInt("RestartCount"));
@@ -118,9 +118,9 @@ public class OverlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_Continue()
+	public void Continue()
 	{
-		GameOver(2, 0, true);
+		EndGame(2, 0, true);
 		Tap("Pause");
 		Assert.Null(Find("PauseScreen(Clone)"));
 		Tap("Yes");
@@ -141,9 +141,9 @@ public class OverlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_Store()
+	public void Store()
 	{
-		GameOver(0, 0, false);
+		EndGame(0, 0, false);
 		Tap("5Lives");
 		Assert.Equal("Sorry", EtceteraAndroid.AlertTitle);
 		Assert.Null(GoogleIAB.LastPurchase);
@@ -171,7 +171,7 @@ public class OverlayTests : GameTest
 	[InlineData("80Lives", true, 80)]
 	public void Store_PacksAndBack(string pack, bool paid, int lives)
 	{
-		GameOver(0, 0, false);
+		EndGame(0, 0, false);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		if (paid) GoogleIAB.SucceedNextPurchase();
 		Tap(pack);
@@ -193,7 +193,7 @@ public class OverlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_Tutorial()
+	public void Tutorial()
 	{
 		StartGame(true);
 		Until("TapTutorial(Clone)");
@@ -229,7 +229,7 @@ public class OverlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_Sound()
+	public void Sound()
 	{
 		StartGame();
 		NoSpawns();

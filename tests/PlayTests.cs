@@ -7,13 +7,13 @@ public class PlayTests : GameTest
 {
 	static FliesMangaer Flies { get { return Holder.GetComponent<FliesMangaer>(); } }
 	static FrogManager Frogs { get { return Holder.GetComponent<FrogManager>(); } }
-	static FlyMovements[] Insects() { return Object.FindObjectsOfType<FlyMovements>(); }
+	static FlyMovements[] AllInsects() { return Object.FindObjectsOfType<FlyMovements>(); }
 	static AudioSource Sound(int i) { return GameObject.Find("SoundManager").GetComponents<AudioSource>()[i]; }
 	static float Progress { get { return Frogs.ProgressBar.renderer.material.GetFloat("_Progress"); } }
 	static int Col(int cell) { return System.Array.IndexOf(Scenes.Colours, FrogColour(cell)); }
 	static int Cell(bool king) { return Grid.getCurrFrogIndex(Grid.FrogList.Find(f => (f.name == "KingFrog") == king)); }
 	static int Count(string part) { return Object.FindObjectsOfType<GameObject>().Count(g => g.name.Contains(part)); }
-	static void Clear() { foreach (FlyMovements f in Insects()) Object.Destroy(f.gameObject); Host.Frame(); }
+	static void Clear() { foreach (FlyMovements f in AllInsects()) Object.Destroy(f.gameObject); Host.Frame(); }
 
 	/// <summary>The game with that many frogs (MainClass adds one a frame at 10 catches), no insects.</summary>
 	static void Play(int frogs)
@@ -27,7 +27,7 @@ public class PlayTests : GameTest
 	/// <summary>Taps the frog to the insect's colour, swipes up; returns the points label seen.</summary>
 	static string Eat(int cell)
 	{
-		int c = System.Array.IndexOf(Scenes.Colours, Player.Colour(Insects()[0].gameObject, "fly"));
+		int c = System.Array.IndexOf(Scenes.Colours, Player.Colour(AllInsects()[0].gameObject, "fly"));
 		while (Col(cell) != c) Tap("Cell" + cell);
 		Swipe("Cell" + cell, "up");
 		string label = null;
@@ -47,7 +47,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_GameStart()
+	public void GameStart()
 	{
 		EtceteraAndroid.showProgressDialog("", "Loading......");
 		StartGame();
@@ -78,11 +78,11 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Insects()
+	public void Insects()
 	{
 		StartGame();
 		int c = Cell(false);
-		FlyMovements fly = Assert.Single(Insects());
+		FlyMovements fly = Assert.Single(AllInsects());
 		Assert.Equal(c, fly.gridIndex);
 		Assert.Equal(new Vector2(Scenes.CellX[c], 5), (Vector2)fly.transform.position);
 		Assert.NotEqual(FrogColour(c), Player.Colour(fly.gameObject, "fly"));
@@ -101,12 +101,12 @@ public class PlayTests : GameTest
 		Wait(1.4f);
 		Assert.Equal("4", Text("TimerText"));
 		Wait(3.6f);
-		fly = Assert.Single(Insects());
+		fly = Assert.Single(AllInsects());
 		Assert.Equal("TimerFly", fly.name);
 		Assert.NotEqual("Blue", Player.Colour(fly.gameObject, "fly"));
 		Assert.Equal(lane, fly.gridIndex);
 		Wait(1);
-		Assert.Empty(Insects());
+		Assert.Empty(AllInsects());
 	}
 
 	[Theory]
@@ -123,7 +123,7 @@ public class PlayTests : GameTest
 		int last = -1;
 		for (int i = 0; i < 3000; i++)
 		{
-			foreach (FlyMovements f in Insects())
+			foreach (FlyMovements f in AllInsects())
 			{
 				if (times.Count > 0)
 				{
@@ -144,7 +144,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_TapFrog()
+	public void TapFrog()
 	{
 		Play(1);
 		int c = Cell(false), start = Col(c);
@@ -163,7 +163,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_SwipeUp()
+	public void SwipeUp()
 	{
 		Play(1);
 		int c = Cell(false);
@@ -184,7 +184,7 @@ public class PlayTests : GameTest
 		Assert.Equal("1", Text("ScoreText"));
 		Assert.Equal(0.1f, Progress, 3);
 		Assert.Equal("Sound5", Sound(0).clip.name);
-		Assert.Empty(Insects());
+		Assert.Empty(AllInsects());
 		Assert.Null(GameObject.Find("Tongue(Clone)"));
 
 		Drop(Flies.NormalFlyPref, (Col(c) + 1) % 4, c, 1);
@@ -195,7 +195,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_InsectReachesFrog()
+	public void InsectReachesFrog()
 	{
 		Play(1);
 		int c = Cell(false);
@@ -203,20 +203,20 @@ public class PlayTests : GameTest
 		Wait(2);
 		Assert.Equal(1, MainClass.TotalPoints);
 		Assert.Equal("1", Text("ScoreText"));
-		Assert.Empty(Insects());
+		Assert.Empty(AllInsects());
 		Assert.False(MainClass.isGameOver);
 		Kill(c);
 		Assert.True(MainClass.isGameOver);
 	}
 
 	[Fact]
-	public void Job13_ArmouredInsect()
+	public void ArmouredInsect()
 	{
 		Play(1);
 		int c = Cell(false);
 		Drop(Flies.ArmorFlyPref, Col(c), c, 2.5f);
 		Assert.Null(Eat(c));
-		FlyMovements fly = Assert.Single(Insects());
+		FlyMovements fly = Assert.Single(AllInsects());
 		Assert.Equal("ArmorFly", fly.name);
 		Assert.Equal(1, fly.FlyHitCount);
 		Assert.NotEqual(FrogColour(c), Player.Colour(fly.gameObject, "fly"));
@@ -225,7 +225,7 @@ public class PlayTests : GameTest
 		Assert.Equal(0, MainClass.TotalPoints);
 		Assert.Equal("5", Eat(c));
 		Assert.Equal("5", Text("ScoreText"));
-		Assert.Empty(Insects());
+		Assert.Empty(AllInsects());
 
 		// Armour on, of the frog's own colour, reaching it.
 		Drop(Flies.ArmorFlyPref, Col(c), c, 0);
@@ -235,7 +235,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_ScarierInsect()
+	public void ScarierInsect()
 	{
 		Play(4);
 		int king = Cell(true), norm = Cell(false);
@@ -250,14 +250,14 @@ public class PlayTests : GameTest
 		Flies.createScarryFly(king, Col(king), king);
 		NoSpawns();
 		Wait(2);
-		Assert.Equal("ScarierFly", Insects()[0].name);
+		Assert.Equal("ScarierFly", AllInsects()[0].name);
 		Assert.Equal("45", Eat(king));
 		Assert.Equal(3, Grid.FrogList.Count);
-		Assert.Empty(Insects());
+		Assert.Empty(AllInsects());
 	}
 
 	[Fact]
-	public void Job15_Growth()
+	public void Growth()
 	{
 		foreach (string key in new[] { "Tuts_1", "Tuts_2", "Tuts_3", "Tuts_4" }) PlayerPrefs.SetInt(key, 1);
 		Host.Load("InGame");
@@ -287,7 +287,7 @@ public class PlayTests : GameTest
 		Assert.Equal("KingFrog", Grid.FrogList[3].name);
 		Assert.Equal("Disable", Layer);
 		int king = Cell(true), next = king == 0 ? 1 : king == 3 ? 2 : king - 1;
-		Assert.Equal(next, Assert.Single(Insects()).gridIndex);
+		Assert.Equal(next, Assert.Single(AllInsects()).gridIndex);
 		Wait(2.2f);
 		Assert.Equal(0, Time.timeScale);
 		Assert.NotNull(GameObject.Find("KingFrogTutorial1(Clone)"));
@@ -336,7 +336,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_SwipeKing()
+	public void SwipeKing()
 	{
 		Play(4);
 		int king = Cell(true), d = king > 0 ? -1 : 1, n = king + d;
@@ -364,7 +364,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_FrogDies()
+	public void FrogDies()
 	{
 		Play(2);
 		int a = Grid.getCurrFrogIndex(Grid.FrogList[0]), b = Grid.getCurrFrogIndex(Grid.FrogList[1]);
@@ -378,7 +378,7 @@ public class PlayTests : GameTest
 		Assert.Equal(1, Count(face));
 		Assert.Single(Grid.FrogList);
 		Assert.Equal(0, Grid.GridInfo[a]);
-		Assert.Equal(b, Assert.Single(Insects()).gridIndex);
+		Assert.Equal(b, Assert.Single(AllInsects()).gridIndex);
 		Assert.Equal(0, Progress);
 		Assert.Equal(0, MainClass.CatchTotalFlies);
 		Assert.False(MainClass.isGameOver);
@@ -420,7 +420,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job30_ChangeFrogColor()
+	public void ChangeFrogColor()
 	{
 		Play(1);
 		GameObject body = Grid.FrogList[0].GetComponent<FrogAnimationController>().frogBody;
